@@ -87,10 +87,12 @@ public static class Player {
 
 	static void Menu () {
 		var sound = Make<AudioSource> ("ButtonSound");
-		var cars = Make ("CarSelection");
-		var levels = Make ("LevelSelection", null, false);
-		var carSelection = cars.AddComponent<CarSelection> ();
-		var levelSelection = levels.AddComponent<LevelSelection> ();
+		// The scripts sit on the canvas, so the level list's keeps filling the loading bar once its panel is hidden.
+		var canvas = Make ("Canvas");
+		var cars = Make ("CarSelection", canvas);
+		var levels = Make ("LevelSelection", canvas, false);
+		var carSelection = canvas.AddComponent<CarSelection> ();
+		var levelSelection = canvas.AddComponent<LevelSelection> ();
 
 		carSelection.bj = cars;
 		carSelection.LevelSelection = levels;
@@ -131,7 +133,7 @@ public static class Player {
 			levelSelection.level[i].GetComponent<Button> ().enabled = false;
 			levelSelection.lockimages[i] = Make ("Lock" + number, levelSelection.level[i]);
 		}
-		levelSelection.loadingpanel = Make ("loadingpanel", null, false);
+		levelSelection.loadingpanel = Make ("loadingpanel", canvas, false);
 		levelSelection.loadingfill = Make<Image> ("loadingfill", levelSelection.loadingpanel);
 		levelSelection.loadingfill.GetComponent<Image> ().fillAmount = 0;
 		levelSelection.popup = Make ("popup", levels, false);
