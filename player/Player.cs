@@ -155,6 +155,8 @@ public static class Player {
 		for (int i = 0; i < 3; i++) {
 			cars[i] = Make<Collider> ("car" + (i + 1), null, false);
 			cars[i].tag = "Player";
+			cars[i].transform.position = new Vector3 (2, 0, -5);
+			cars[i].transform.rotation = Quaternion.Euler (0, 15, 0);
 		}
 		controller.car1 = cars[0];
 		controller.car2 = cars[1];
@@ -203,5 +205,11 @@ public static class Player {
 		var timeover = controller.timeoverpopup = Make ("timeoverpopup", null, false);
 		Click ("Restart", timeover, controller.Restart);
 		Click ("Menu", timeover, controller.Menu);
+
+		var complete = controller.levelcompletepopup = Make ("levelcompletepopup", null, false);
+		Click ("NextLevel", complete, controller.NextLevel);
+		Click ("Restart", complete, controller.Restart);
+		Click ("Menu", complete, controller.Menu);
+		Make<CoinEffect> ("CoinIcon", complete);
 	}
 }

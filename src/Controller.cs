@@ -11,7 +11,7 @@ public class Controller : MonoBehaviour {
 	public GameObject[] controlbtns;
 	public GameObject Time_text;
 	public GameObject rcccam,rcccanvas;
-	public GameObject pausepopup,timeandpause,timeoverpopup;
+	public GameObject pausepopup,timeandpause,timeoverpopup,levelcompletepopup;
 	public GameObject car1,car2,car3;
 	public GameObject Coins_text;
 	public GameObject guide;
@@ -28,6 +28,7 @@ public class Controller : MonoBehaviour {
 	
 		Time.timeScale = 1;
 		AudioListener.pause = false;
+		VariableManager.CarParked = false;
 		// Defaults to level 1 when never set; Level[] is indexed from zero, so level n uses
 		// Level[n-1].
 		LevelNumber = PlayerPrefs.GetInt ("level",1);
@@ -48,6 +49,10 @@ public class Controller : MonoBehaviour {
 			car3.SetActive(true);
 			rcccam.GetComponent<RCC_Camera> ()._playerCar = car3.transform;
 		}
+
+		// ReSpawn puts the car back here.
+		VariableManager.Lastposition = rcccam.GetComponent<RCC_Camera> ()._playerCar.position;
+		VariableManager.Lastrotation = rcccam.GetComponent<RCC_Camera> ()._playerCar.rotation;
 
 		// Level numbers outside 1 to 10 activate no level and leave the timer at its initial 20 s.
 		if (LevelNumber == 1) {
@@ -105,15 +110,21 @@ public class Controller : MonoBehaviour {
 			
 			time_count = time_count - Time.deltaTime;
 
-			// E.g. 125.4 s gives minutes 2 and seconds 5.4, shown as "02:05".
+			// E.g. 125.4 s gives minutes 2 and seconds 5, shown as "02:05".
 			float minutes = Mathf.FloorToInt(time_count / 60);  
-			float seconds = time_count % 60;  
+			float seconds = Mathf.FloorToInt(time_count % 60);  
 
 			Time_text.GetComponent<Text> ().text = minutes.ToString ("00") + ":" + seconds.ToString("00");
 		}
 		else if (once) {
 
 			TimeOver ();
+			once = false;
+		}
+
+		if (VariableManager.CarParked && once) {
+
+			LevelComplete ();
 			once = false;
 		}
 
@@ -181,6 +192,21 @@ public class Controller : MonoBehaviour {
 		timeandpause.SetActive (false);
 		timeoverpopup.SetActive (true);
 		AudioListener.pause = true;
+
+		FGAdManager.instance.ShowBanner ();
+		FGAdManager.instance.ShowInterstatial ();
+	}
+
+	public void LevelComplete()
+	{
+		rcccanvas.SetActive (false);
+		timeandpause.SetActive (false);
+		levelcompletepopup.SetActive (true);
+
+		PlayerPrefs.SetInt ("coins", PlayerPrefs.GetInt ("coins") + 100);
+		// Opens the next level, if there is one and it is not open yet.
+		if (LevelNumber < Level.Length && PlayerPrefs.GetInt ("levelunlock", 1) <= LevelNumber)
+			PlayerPrefs.SetInt ("levelunlock", LevelNumber + 1);
 
 		FGAdManager.instance.ShowBanner ();
 		FGAdManager.instance.ShowInterstatial ();

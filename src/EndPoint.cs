@@ -35,9 +35,9 @@ public class EndPoint : MonoBehaviour {
 		
 
 		distance = Vector3.Distance (Car.transform.position, transform.position);
-		// Raw difference of 0–360 angles, so alignment near zero can read just below 360 or just
+		// Difference of 0–360 angles brought into 0–360, so alignment reads just below 360 or just
 		// above 0; both bands are accepted.
-		eangle = Car.transform.eulerAngles.y - transform.eulerAngles.y;
+		eangle = (Car.transform.eulerAngles.y - transform.eulerAngles.y + 360) % 360;
 
 
 		fillbar.GetComponent<Image> ().fillAmount = fillamount;
@@ -58,7 +58,7 @@ public class EndPoint : MonoBehaviour {
 			fillamount = 0f;
 		}
 
-		// CarParked stays true from then on; this script never clears it.
+		// CarParked stays true until Controller.Start clears it for the next level.
 		if (fillamount > 1f) {
 			VariableManager.CarParked = true;
 			Parking_bar.SetActive (false);

@@ -33,6 +33,14 @@ public abstract class Game {
 
 	protected static GameObject Find (string name) => EngineLoop.objects.Last (g => g.name == name);
 	protected static bool Shown (string name) => Find (name).activeInHierarchy;
+	// Starts a level from the list, with every level open and cars 2 and 3 bought.
+	protected static void Play (int car, int level) {
+		Start (("levelunlock", 10), ("car1", 1), ("car2", 1));
+		for (int i = 1; i < car; i++)
+			Run ("click Right");
+		Run ("click Select", "click Level" + level, "click Next", "wait 1.1");
+	}
+
 	protected static string Text (string name) => Find (name).GetComponent<Text> ().text;
 }
 
@@ -45,7 +53,6 @@ public class StartTests : Game {
 		Assert.True (Shown ("car1"));
 		Assert.True (Shown ("Level1"));
 		Assert.False (Shown ("car2") || Shown ("Level2"));
-		Run ("wait 0.6");
 		Assert.Equal ("01:59", Text ("Time_text"));
 	}
 }
