@@ -76,9 +76,7 @@ public class AdmobAdListener : MonoBehaviour
 	private void RequestInterstital()
 	{
 		interstitial = new InterstitialAd(admobInterstitalID);
-		// OnAdClosed is routed to the loaded handler; both handlers are empty, so closing has no
-		// effect here.
-		interstitial.OnAdClosed += Interstitial_OnAdLoaded;
+		interstitial.OnAdClosed += Interstitial_OnAdClosed;
 		interstitial.OnAdFailedToLoad += Interstitial_OnAdFailedToLoad;
 		// Called when an ad request has successfully loaded.
 		interstitial.OnAdLoaded += Interstitial_OnAdLoaded;

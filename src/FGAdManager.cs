@@ -26,7 +26,7 @@ public class FGAdManager : MonoBehaviour {
 	{
 		
 		// Built in Awake, so RateUsLink must be set in the inspector before play.
-		rateuslink = "https://play.google.com/store/apps/details?id"+RateUsLink;
+		rateuslink = "https://play.google.com/store/apps/details?id="+RateUsLink;
 	}
 
 	void Start()
@@ -73,7 +73,7 @@ public class FGAdManager : MonoBehaviour {
 		print ("Unity AD");
 		// Shows only when ready; otherwise nothing happens and no retry is made.
 		if (Advertisement.IsReady("video")) {
-			Advertisement.Show("video");
+			Advertisement.Show("video", new ShowOptions { resultCallback = HandelResult });
 		}
 	}
 

@@ -10,28 +10,34 @@ using Xunit;
 // Runs the player as a user does: a start, then typed commands.
 public abstract class Game {
 
-	protected static void Start (params (string key, int value)[] saved) {
+	// A fresh start, with no saved progress but what the test saves; returns what the start printed.
+	protected static string Start (params (string key, int value)[] saved) {
 		PlayerPrefs.DeleteAll ();
 		foreach (var (key, value) in saved)
 			PlayerPrefs.SetInt (key, value);
-		Player.Start ();
+		return Output (Player.Start);
 	}
 
-	// Runs the commands and returns what they printed.
-	protected static string Run (params string[] lines) {
+	protected static string Run (params string[] lines) => Output (() => {
+		foreach (var line in lines)
+			Player.Run (line);
+	});
+
+	// What the call printed.
+	protected static string Output (Action call) {
 		var output = new StringWriter ();
 		var console = Console.Out;
 		Console.SetOut (output);
 		try {
-			foreach (var line in lines)
-				Player.Run (line);
+			call ();
 		} finally {
 			Console.SetOut (console);
 		}
 		return output.ToString ();
 	}
 
-	protected static GameObject Find (string name) => EngineLoop.objects.Last (g => g.name == name);
+	// The shown object of that name, else the last made.
+	protected static GameObject Find (string name) => EngineLoop.objects.OrderBy (g => g.activeInHierarchy).Last (g => g.name == name);
 	protected static bool Shown (string name) => Find (name).activeInHierarchy;
 	// Starts a level from the list, with every level open and cars 2 and 3 bought.
 	protected static void Play (int car, int level) {
