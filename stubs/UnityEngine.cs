@@ -29,7 +29,6 @@ namespace UnityEngine {
 			EngineLoop.objects.Add (this);
 		}
 
-		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive (bool value) { active = value; }
 		public bool CompareTag (string value) => tag == value;
@@ -72,7 +71,7 @@ namespace UnityEngine {
 	public class Transform : Component {
 		public Transform parent;
 		public Vector3 localPosition;
-		public Quaternion rotation = Quaternion.identity;
+		public Quaternion rotation;
 		public Vector3 localScale = new Vector3 (1, 1, 1);
 
 		public void SetParent (Transform value) { parent = value; }
@@ -102,7 +101,6 @@ namespace UnityEngine {
 	public struct Quaternion {
 		public Vector3 eulerAngles;
 
-		public static Quaternion identity => new Quaternion ();
 		public static Quaternion Euler (Vector3 e) => Euler (e.x, e.y, e.z);
 		public static Quaternion Euler (float x, float y, float z) =>
 			new Quaternion { eulerAngles = new Vector3 (Wrap (x), Wrap (y), Wrap (z)) };
