@@ -29,6 +29,7 @@ public static class Player {
 		var admob = ads.AddComponent<AdmobAdListener> ();
 		admob.admobBannerID = "banner-id";
 		admob.admobInterstitalID = "interstitial-id";
+		admob.admobRewardedID = "rewarded-id";
 		Application.LoadLevel (0);
 		Run ("wait 0.04");
 	}

@@ -9,7 +9,7 @@ using UnityEngine;
 public class AdmobAdListener : MonoBehaviour
 {
 	//Admob
-	private string admobRewardedID = string.Empty;
+	public string admobRewardedID = string.Empty;
 	public string admobBannerID = string.Empty;
 	public string admobInterstitalID = string.Empty;
 	private AdRequest interstitalRequest;
@@ -75,6 +75,10 @@ public class AdmobAdListener : MonoBehaviour
 
 	private void RequestInterstital()
 	{
+		if (interstitial != null)
+		{
+			interstitial.Destroy();
+		}
 		interstitial = new InterstitialAd(admobInterstitalID);
 		interstitial.OnAdClosed += Interstitial_OnAdClosed;
 		interstitial.OnAdFailedToLoad += Interstitial_OnAdFailedToLoad;
@@ -93,8 +97,8 @@ public class AdmobAdListener : MonoBehaviour
 		{
 			interstitial.Show();
 		}
-		// Runs whether or not an ad was shown, replacing the instance with a fresh load for the
-		// next call.
+		// Runs whether or not an ad was shown, destroying the instance and replacing it with a
+		// fresh load for the next call.
 		RequestInterstital();
 	}
 

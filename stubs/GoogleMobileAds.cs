@@ -1,5 +1,5 @@
-// Stand-in for AdMob (GoogleMobileAds.Api), an ad service: ads load at once, and each Show and Hide
-// prints one line.
+// Stand-in for AdMob (GoogleMobileAds.Api), an ad service: ads load at once, a rewarded video with
+// no unit ID fails to load, and each Show and Hide prints one line.
 using System;
 
 namespace GoogleMobileAds.Api {
@@ -48,6 +48,8 @@ namespace GoogleMobileAds.Api {
 
 		public bool IsLoaded () => loaded;
 
+		public void Destroy () { loaded = false; }
+
 		public void Show () {
 			Console.WriteLine ("interstitial shown");
 			OnAdClosed?.Invoke (this, EventArgs.Empty);
@@ -62,6 +64,10 @@ namespace GoogleMobileAds.Api {
 		bool loaded;
 
 		public void LoadAd (AdRequest request, string adUnitId) {
+			if (adUnitId == "") {
+				OnAdFailedToLoad?.Invoke (this, new AdFailedToLoadEventArgs ());
+				return;
+			}
 			loaded = true;
 			OnAdLoaded?.Invoke (this, EventArgs.Empty);
 		}
