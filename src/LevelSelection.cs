@@ -144,7 +144,7 @@ public class LevelSelection : MonoBehaviour {
 		case ShowResult.Finished:
 
 			// Only a fully watched video unlocks; skips and failures give nothing.
-			unlock_Car ();
+			unlock_Level ();
 			break;
 		case ShowResult.Skipped:
 
@@ -159,7 +159,7 @@ public class LevelSelection : MonoBehaviour {
 		popup.SetActive (false);
 	}
 
-	void unlock_Car()
+	void unlock_Level()
 	{
 		Buttonsound.GetComponent<AudioSource>().Play();
 
